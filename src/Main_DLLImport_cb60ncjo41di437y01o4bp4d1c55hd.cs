@@ -1,0 +1,603 @@
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using bsn.GoldParser.Parser;
+
+namespace Sputnik
+{	
+	public static class Main_DLLImport_cb60ncjo41di437y01o4bp4d1c55hd
+	{
+		/// <summary>
+		/// Main has an empty body. The wrappers are reached through their Name properties, not from
+		/// here.
+		/// </summary>
+		public static void Main()
+		{
+		
+		}
+	}
+
+    /// <summary>
+    /// Each wrapper class pairs one native export with the name a script uses to call it. Name is
+    /// the lookup key, so it must stay unique across all the wrappers.
+    /// </summary>
+    public class DLLImport_tcc_new_gn138a8bzk : SPKDLLImport
+    {  
+        /// <summary>
+        /// Cdecl matches the C library's calling convention. A mismatch would corrupt the stack on
+        /// return. CharSet.Ansi converts every string parameter to an ANSI copy for the duration of
+        /// the call.
+        /// </summary>
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_new")]
+        public static extern System.IntPtr  tcc_new();
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_new";
+            }
+        }
+
+        /// <summary>
+        /// Params must contain at least as many entries as the native signature takes. A missing
+        /// one makes the List indexer throw before the native call.
+        /// </summary>
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            // The compiler state is kept in the script value as a raw pointer. Every other wrapper
+            // casts Params[0] back to IntPtr, so scripts must pass this exact value unchanged.
+            rs.Sv.SetValueIntPtr(tcc_new());
+        }
+    }
+
+    public class DLLImport_tcc_delete_2r8ktc65y5 : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_delete")]
+        public static extern void  tcc_delete(System.IntPtr Param0);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_delete";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            // The handle passed here is released by the native library. The script value still
+            // holds the old pointer afterwards and must not be passed to any other wrapper.
+            tcc_delete((System.IntPtr)Params[0].GetSv(paramStack).RealSv);
+        }
+    }
+
+    public class DLLImport_tcc_set_lib_path_y45f65era7 : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_set_lib_path")]
+        public static extern void  tcc_set_lib_path(System.IntPtr Param0, string Param1);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_set_lib_path";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            // Both arguments are evaluated in order, then cast. The string is marshalled as a
+            // temporary ANSI copy that lasts only for the duration of the call.
+            tcc_set_lib_path((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (string)Params[1].GetSv(paramStack).RealSv);
+        }
+    }
+
+    public class DLLImport_tcc_set_options_wf4w36m5kx : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_set_options")]
+        public static extern int  tcc_set_options(System.IntPtr Param0, string Param1);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_set_options";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            // The native int status is boxed and converted into the script return value by
+            // ObjectToSv. Scripts see the library's own return code unchanged.
+            object __result = tcc_set_options((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (string)Params[1].GetSv(paramStack).RealSv);
+            DotNet.ObjectToSv(rs.Sv, __result);
+        }
+    }
+
+    public class DLLImport_tcc_add_include_path_8634kojm18 : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_add_include_path")]
+        public static extern int  tcc_add_include_path(System.IntPtr Param0, string Param1);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_add_include_path";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            object __result = tcc_add_include_path((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (string)Params[1].GetSv(paramStack).RealSv);
+            DotNet.ObjectToSv(rs.Sv, __result);
+        }
+    }
+
+    public class DLLImport_tcc_add_sysinclude_path_679hijysyb : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_add_sysinclude_path")]
+        public static extern int  tcc_add_sysinclude_path(System.IntPtr Param0, string Param1);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_add_sysinclude_path";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            object __result = tcc_add_sysinclude_path((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (string)Params[1].GetSv(paramStack).RealSv);
+            DotNet.ObjectToSv(rs.Sv, __result);
+        }
+    }
+
+    public class DLLImport_tcc_define_symbol_5vs692oo8s : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_define_symbol")]
+        public static extern void  tcc_define_symbol(System.IntPtr Param0, string Param1, string Param2);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_define_symbol";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            // The handle, the symbol name and its value are all read from the script stack. The
+            // two strings are passed as separate temporary ANSI copies.
+            tcc_define_symbol((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (string)Params[1].GetSv(paramStack).RealSv, (string)Params[2].GetSv(paramStack).RealSv);
+        }
+    }
+
+    public class DLLImport_tcc_undefine_symbol_vp15kx1ygw : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_undefine_symbol")]
+        public static extern void  tcc_undefine_symbol(System.IntPtr Param0, string Param1);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_undefine_symbol";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            tcc_undefine_symbol((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (string)Params[1].GetSv(paramStack).RealSv);
+        }
+    }
+
+    public class DLLImport_tcc_add_file_8f3sw1faw1 : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_add_file")]
+        public static extern int  tcc_add_file(System.IntPtr Param0, string Param1);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_add_file";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            object __result = tcc_add_file((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (string)Params[1].GetSv(paramStack).RealSv);
+            DotNet.ObjectToSv(rs.Sv, __result);
+        }
+    }
+
+    public class DLLImport_tcc_compile_string_1481yto78z : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_compile_string")]
+        public static extern int  tcc_compile_string(System.IntPtr Param0, string Param1);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_compile_string";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            object __result = tcc_compile_string((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (string)Params[1].GetSv(paramStack).RealSv);
+            DotNet.ObjectToSv(rs.Sv, __result);
+        }
+    }
+
+    public class DLLImport_tcc_set_output_type_ieag204uv5 : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_set_output_type")]
+        public static extern int  tcc_set_output_type(System.IntPtr Param0, int Param1);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_set_output_type";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            // The output type is passed as a plain int. The script value must unbox as int, or the
+            // cast throws before the call.
+            object __result = tcc_set_output_type((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv);
+            DotNet.ObjectToSv(rs.Sv, __result);
+        }
+    }
+
+    public class DLLImport_tcc_add_library_path_8bm0gm3891 : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_add_library_path")]
+        public static extern int  tcc_add_library_path(System.IntPtr Param0, string Param1);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_add_library_path";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            object __result = tcc_add_library_path((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (string)Params[1].GetSv(paramStack).RealSv);
+            DotNet.ObjectToSv(rs.Sv, __result);
+        }
+    }
+
+    public class DLLImport_tcc_add_library_914d33rnt3 : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_add_library")]
+        public static extern int  tcc_add_library(System.IntPtr Param0, string Param1);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_add_library";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            object __result = tcc_add_library((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (string)Params[1].GetSv(paramStack).RealSv);
+            DotNet.ObjectToSv(rs.Sv, __result);
+        }
+    }
+
+    public class DLLImport_tcc_add_symbol_6h7ip4s20d : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_add_symbol")]
+        public static extern int  tcc_add_symbol(System.IntPtr Param0, string Param1, int Param2);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_add_symbol";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            // The third argument is narrowed to a 32-bit int before marshalling.
+            object __result = tcc_add_symbol((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (string)Params[1].GetSv(paramStack).RealSv, (int)Params[2].GetSv(paramStack).RealSv);
+            DotNet.ObjectToSv(rs.Sv, __result);
+        }
+    }
+
+    public class DLLImport_tcc_output_file_x9smj5108c : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_output_file")]
+        public static extern int  tcc_output_file(System.IntPtr Param0, string Param1);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_output_file";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            object __result = tcc_output_file((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (string)Params[1].GetSv(paramStack).RealSv);
+            DotNet.ObjectToSv(rs.Sv, __result);
+        }
+    }
+
+    public class DLLImport_tcc_run_l6td00ol57 : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
+        public static extern int  tcc_run(System.IntPtr Param0, int Param1, System.IntPtr Param2);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_run";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            // The script string is copied into unmanaged memory by hand rather than marshalled as
+            // a string, so the native side receives a writable buffer whose contents can be read
+            // back afterwards. A null script value gives IntPtr.Zero here.
+            System.IntPtr tmpParam2 = Marshal.StringToHGlobalAnsi((string)Params[2].GetSv(paramStack).RealSv);
+            // The native return value is boxed and handed to the interpreter before the buffer is
+            // read back, so rs holds the call's result and the third argument holds the buffer's
+            // final text.
+            object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, tmpParam2);
+            DotNet.ObjectToSv(rs.Sv, __result);
+            // The buffer is read back into the caller's script variable before it is freed. Moving
+            // this below FreeHGlobal would read released memory. A zero pointer reads back as
+            // null.
+            Params[2].GetSv(paramStack).RealSv.SetValueString(Marshal.PtrToStringAnsi(tmpParam2));
+            // The allocation is owned by this call alone. Nothing keeps the pointer, so it is
+            // released as soon as the result and the read-back are done.
+            Marshal.FreeHGlobal(tmpParam2);
+        }
+    }
+
+    public class DLLImport_tcc_run_5x84z0r3co : SPKDLLImport
+    {  
+        /// <summary>
+        /// This import binds the same tcc_run export with only the state argument. The
+        /// script-visible name is tcc_runv, so scripts choose a signature by name, not by argument
+        /// count.
+        /// </summary>
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
+        public static extern int  tcc_run(System.IntPtr Param0);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_runv";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv);
+            DotNet.ObjectToSv(rs.Sv, __result);
+        }
+    }
+
+    public class DLLImport_tcc_run_6bwtrto06v : SPKDLLImport
+    {  
+        /// <summary>
+        /// This is the tcc_run export again with two arguments, exposed to scripts as tcc_run_test.
+        /// </summary>
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
+        public static extern int  tcc_run(System.IntPtr Param0, int Param1);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_run_test";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv);
+            DotNet.ObjectToSv(rs.Sv, __result);
+        }
+    }
+
+    public class DLLImport_tcc_run_ec8bd8s9j9 : SPKDLLImport
+    {  
+        /// <summary>
+        /// Several classes bind the tcc_run export with different managed signatures. Each has its
+        /// own Name, and scripts reach each one only through that name.
+        /// </summary>
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
+        public static extern string  tcc_run(System.IntPtr Param0, int Param1, string[] Param2);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_run_str";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            // The script array is flattened into a managed string[] because the marshaller only
+            // converts a real array into the native char* table. With CharSet.Ansi each element is
+            // sent as an ANSI copy.
+            List<System.String> in_Param2 = new List<System.String>();
+            SV tmpParams2Param = Params[2].GetSv(paramStack).RealSv;
+            AV tmpArrayParam2 = tmpParams2Param.GetArray();
+            // A script value that is not an array leaves the list empty. The native call then gets
+            // a zero-length array, not a null pointer, while Param1 is still passed through
+            // unchanged.
+            if (tmpArrayParam2 != null)
+                foreach (var each in tmpArrayParam2.GetHash())
+                {
+                    // Each element's script value is cast to string one by one. An element that
+                    // cannot be cast stops the call before anything native runs.
+                    in_Param2.Add((System.String)each.Value.RealSv);
+                }
+            // The string result is stored in the return value through SetValueStringRef and not
+            // through ObjectToSv as in the integer wrappers.
+            rs.Sv.SetValueStringRef(tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, in_Param2.ToArray()));
+        }
+    }
+
+    public class DLLImport_tcc_run_jpsmtckjsr : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
+        public static extern int  tcc_run(System.IntPtr Param0, int Param1, string[] Param2);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_run_int";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            // This is the same argument flattening as in tcc_run_str. Only the declared return
+            // type of the import differs, and that decides how the marshaller reads the native
+            // return register.
+            List<System.String> in_Param2 = new List<System.String>();
+            SV tmpParams2Param = Params[2].GetSv(paramStack).RealSv;
+            AV tmpArrayParam2 = tmpParams2Param.GetArray();
+            if (tmpArrayParam2 != null)
+                foreach (var each in tmpArrayParam2.GetHash())
+                {
+                    in_Param2.Add((System.String)each.Value.RealSv);
+                }
+            {
+                // The braces only scope __result. The call runs after the argument list is
+                // complete.
+                object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, in_Param2.ToArray());
+                DotNet.ObjectToSv(rs.Sv, __result);
+            }
+        }
+    }
+
+    public class DLLImport_tcc_run_8gpjakowik : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
+        public static extern float  tcc_run(System.IntPtr Param0, int Param1, string[] Param2);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_run_float";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            // This is the same argument flattening as the other array-taking tcc_run wrappers.
+            // Here the declared return type is float.
+            List<System.String> in_Param2 = new List<System.String>();
+            SV tmpParams2Param = Params[2].GetSv(paramStack).RealSv;
+            AV tmpArrayParam2 = tmpParams2Param.GetArray();
+            if (tmpArrayParam2 != null)
+                foreach (var each in tmpArrayParam2.GetHash())
+                {
+                    in_Param2.Add((System.String)each.Value.RealSv);
+                }
+            {
+                object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, in_Param2.ToArray());
+                DotNet.ObjectToSv(rs.Sv, __result);
+            }
+        }
+    }
+
+    public class DLLImport_tcc_run_3mfgiijaf4 : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
+        public static extern double  tcc_run(System.IntPtr Param0, int Param1, string[] Param2);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_run_double";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            // This is the same argument flattening as the other array-taking tcc_run wrappers.
+            // Here the declared return type is double.
+            List<System.String> in_Param2 = new List<System.String>();
+            SV tmpParams2Param = Params[2].GetSv(paramStack).RealSv;
+            AV tmpArrayParam2 = tmpParams2Param.GetArray();
+            if (tmpArrayParam2 != null)
+                foreach (var each in tmpArrayParam2.GetHash())
+                {
+                    in_Param2.Add((System.String)each.Value.RealSv);
+                }
+            {
+                object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, in_Param2.ToArray());
+                DotNet.ObjectToSv(rs.Sv, __result);
+            }
+        }
+    }
+
+    public class DLLImport_tcc_get_symbol_ve5l7vbjxy : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_get_symbol")]
+        public static extern string  tcc_get_symbol(System.IntPtr Param0, string Param1);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_get_symbol";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            // The string result is stored through SetValueStringRef and not through ObjectToSv.
+            rs.Sv.SetValueStringRef(tcc_get_symbol((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (string)Params[1].GetSv(paramStack).RealSv));
+        }
+    }
+
+    public class DLLImport_tcc_relocate_k83334qh28 : SPKDLLImport
+    {  
+        [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_relocate")]
+        public static extern int  tcc_relocate(System.IntPtr Param0, int Param1);
+
+        public override string Name
+        {
+            get
+            { 
+                return "tcc_relocate";
+            }
+        }
+
+        public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
+        {
+            // The second argument goes through as an int, exactly as the script gives it. The
+            // native status code is returned to the script.
+            object __result = tcc_relocate((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv);
+            DotNet.ObjectToSv(rs.Sv, __result);
+        }
+    }
+}

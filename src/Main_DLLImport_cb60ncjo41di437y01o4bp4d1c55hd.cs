@@ -562,7 +562,7 @@ namespace Sputnik
     public class DLLImport_tcc_get_symbol_ve5l7vbjxy : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_get_symbol")]
-        public static extern string  tcc_get_symbol(System.IntPtr Param0, string Param1);
+        public static extern System.IntPtr  tcc_get_symbol(System.IntPtr Param0, string Param1);
 
         public override string Name
         {
@@ -574,8 +574,9 @@ namespace Sputnik
 
         public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
         {
-            // The string result is stored through SetValueStringRef and not through ObjectToSv.
-            rs.Sv.SetValueStringRef(tcc_get_symbol((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (string)Params[1].GetSv(paramStack).RealSv));
+            // The symbol's address points into memory that libtcc owns, so its text is copied
+            // without freeing it, and stored through SetValueStringRef and not through ObjectToSv.
+            rs.Sv.SetValueStringRef(Marshal.PtrToStringAnsi(tcc_get_symbol((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (string)Params[1].GetSv(paramStack).RealSv)));
         }
     }
 

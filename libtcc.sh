@@ -8,7 +8,7 @@ if [ -f libtcc/libtcc.dll ] && dpkg -s tcc >/dev/null 2>&1; then exit 0; fi
 export DEBIAN_FRONTEND=noninteractive
 sed 's/^Types: deb$/Types: deb-src/' /etc/apt/sources.list.d/debian.sources > /etc/apt/sources.list.d/debian-src.sources
 apt-get update -qq
-apt-get install -y -qq tcc dpkg-dev >/dev/null
+apt-get install -y -qq tcc dpkg-dev gcc make >/dev/null
 rm -rf libtcc && mkdir libtcc && cd libtcc
 apt-get source -qq tcc
 cd tcc-*/

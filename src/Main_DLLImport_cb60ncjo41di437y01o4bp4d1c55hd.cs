@@ -299,7 +299,7 @@ namespace Sputnik
     public class DLLImport_tcc_add_symbol_6h7ip4s20d : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_add_symbol")]
-        public static extern int  tcc_add_symbol(System.IntPtr Param0, string Param1, int Param2);
+        public static extern int  tcc_add_symbol(System.IntPtr Param0, string Param1, System.IntPtr Param2);
 
         public override string Name
         {
@@ -311,8 +311,8 @@ namespace Sputnik
 
         public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
         {
-            // The third argument is narrowed to a 32-bit int before marshalling.
-            object __result = tcc_add_symbol((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (string)Params[1].GetSv(paramStack).RealSv, (int)Params[2].GetSv(paramStack).RealSv);
+            // The third argument is the symbol's address and goes through at full pointer width.
+            object __result = tcc_add_symbol((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (string)Params[1].GetSv(paramStack).RealSv, (System.IntPtr)Params[2].GetSv(paramStack).RealSv);
             DotNet.ObjectToSv(rs.Sv, __result);
         }
     }

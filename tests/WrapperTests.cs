@@ -151,10 +151,10 @@ namespace Sputnik.Tests
         {
             NewState();
             Set("name", "sym");
-            Set("address", 42);
+            Set("address", (IntPtr)0x123456789A);
             Assert.Equal(0, (int)Call("tcc_add_symbol", "s", "name", "address"));
-            Compile("extern char sym[]; int main(){ return (int)(long)sym; }");
-            Assert.Equal(42, (int)Call("tcc_runv", "s"));
+            Compile("extern char sym[]; int main(){ return sym == (char *)0x123456789A; }");
+            Assert.Equal(1, (int)Call("tcc_runv", "s"));
             NewState();
             Compile("char msg[] = \"symbol text\";");
             Set("auto", 1);

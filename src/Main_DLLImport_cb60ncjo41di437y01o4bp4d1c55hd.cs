@@ -340,7 +340,7 @@ namespace Sputnik
     public class DLLImport_tcc_run_l6td00ol57 : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
-        public static extern int  tcc_run(System.IntPtr Param0, int Param1, System.IntPtr Param2);
+        public static extern int  tcc_run(System.IntPtr Param0, int Param1, System.IntPtr[] Param2);
 
         public override string Name
         {
@@ -354,20 +354,27 @@ namespace Sputnik
         {
             // The script string is copied into unmanaged memory by hand rather than marshalled as
             // a string, so the native side receives a writable buffer whose contents can be read
-            // back afterwards. A null script value gives IntPtr.Zero here.
+            // back afterwards. main gets it as argv[0] of a pointer table that a null pointer
+            // ends. A null script value gives IntPtr.Zero here.
             System.IntPtr tmpParam2 = Marshal.StringToHGlobalAnsi((string)Params[2].GetSv(paramStack).RealSv);
-            // The native return value is boxed and handed to the interpreter before the buffer is
-            // read back, so rs holds the call's result and the third argument holds the buffer's
-            // final text.
-            object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, tmpParam2);
-            DotNet.ObjectToSv(rs.Sv, __result);
-            // The buffer is read back into the caller's script variable before it is freed. Moving
-            // this below FreeHGlobal would read released memory. A zero pointer reads back as
-            // null.
-            Params[2].GetSv(paramStack).RealSv.SetValueString(Marshal.PtrToStringAnsi(tmpParam2));
-            // The allocation is owned by this call alone. Nothing keeps the pointer, so it is
-            // released as soon as the result and the read-back are done.
-            Marshal.FreeHGlobal(tmpParam2);
+            try
+            {
+                // The native return value is boxed and handed to the interpreter before the buffer is
+                // read back, so rs holds the call's result and the third argument holds the buffer's
+                // final text.
+                object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, new System.IntPtr[] { tmpParam2, System.IntPtr.Zero });
+                DotNet.ObjectToSv(rs.Sv, __result);
+                // The buffer is read back into the caller's script variable before it is freed. Moving
+                // this below FreeHGlobal would read released memory. A zero pointer reads back as
+                // null.
+                Params[2].GetSv(paramStack).RealSv.SetValueString(Marshal.PtrToStringAnsi(tmpParam2));
+            }
+            finally
+            {
+                // The allocation is owned by this call alone. Nothing keeps the pointer, so it is
+                // released as soon as the result and the read-back are done, or a cast has thrown.
+                Marshal.FreeHGlobal(tmpParam2);
+            }
         }
     }
 

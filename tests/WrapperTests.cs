@@ -137,9 +137,10 @@ namespace Sputnik.Tests
             Assert.Equal(7, Run("tcc_runv", "int main(){ return 7; }"));
             Assert.Equal(8, Run("tcc_run_test", "int main(int n){ return n * 4; }", "argc"));
             Assert.Null(Run("tcc_run_str", "int main(){ return 0; }", "argc", "argv"));
-            const string writer = "int main(int n, char *buf){ if (!buf) return -1; buf[1] = 'X'; return n; }";
+            const string writer = "int main(int n, char **argv){ if (!argv[0]) return -1; argv[0][1] = 'X'; return n; }";
+            Set("argc", 1);
             Set("buf", "abc");
-            Assert.Equal(2, Run("tcc_run", writer, "argc", "buf"));
+            Assert.Equal(1, Run("tcc_run", writer, "argc", "buf"));
             Assert.Equal("aXc", (string)Vars["buf"]);
             Set("buf", null);
             Assert.Equal(-1, Run("tcc_run", writer, "argc", "buf"));

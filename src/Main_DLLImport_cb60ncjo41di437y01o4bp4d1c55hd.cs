@@ -381,12 +381,13 @@ namespace Sputnik
     public class DLLImport_tcc_run_5x84z0r3co : SPKDLLImport
     {  
         /// <summary>
-        /// This import binds the same tcc_run export with only the state argument. The
+        /// This import binds the same tcc_run export for scripts that pass only the state: main
+        /// gets argc 0 and an argv that holds only its ending null pointer. The
         /// script-visible name is tcc_runv, so scripts choose a signature by name, not by argument
         /// count.
         /// </summary>
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
-        public static extern int  tcc_run(System.IntPtr Param0);
+        public static extern int  tcc_run(System.IntPtr Param0, int Param1, System.IntPtr[] Param2);
 
         public override string Name
         {
@@ -398,7 +399,7 @@ namespace Sputnik
 
         public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
         {
-            object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv);
+            object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, 0, new System.IntPtr[1]);
             DotNet.ObjectToSv(rs.Sv, __result);
         }
     }
@@ -406,10 +407,12 @@ namespace Sputnik
     public class DLLImport_tcc_run_6bwtrto06v : SPKDLLImport
     {  
         /// <summary>
-        /// This is the tcc_run export again with two arguments, exposed to scripts as tcc_run_test.
+        /// This is the tcc_run export again with two script arguments, exposed to scripts as
+        /// tcc_run_test: main gets the script's argc and an argv of that many null pointers and the
+        /// ending one.
         /// </summary>
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
-        public static extern int  tcc_run(System.IntPtr Param0, int Param1);
+        public static extern int  tcc_run(System.IntPtr Param0, int Param1, System.IntPtr[] Param2);
 
         public override string Name
         {
@@ -421,7 +424,8 @@ namespace Sputnik
 
         public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
         {
-            object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv);
+            int argc = (int)Params[1].GetSv(paramStack).RealSv;
+            object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, argc, new System.IntPtr[argc + 1]);
             DotNet.ObjectToSv(rs.Sv, __result);
         }
     }

@@ -437,7 +437,7 @@ namespace Sputnik
         /// own Name, and scripts reach each one only through that name.
         /// </summary>
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
-        public static extern string  tcc_run(System.IntPtr Param0, int Param1, string[] Param2);
+        public static extern int  tcc_run(System.IntPtr Param0, int Param1, string[] Param2);
 
         public override string Name
         {
@@ -465,9 +465,9 @@ namespace Sputnik
                     // cannot be cast stops the call before anything native runs.
                     in_Param2.Add((System.String)each.Value.RealSv);
                 }
-            // The string result is stored in the return value through SetValueStringRef and not
+            // main's int result is stored as its text through SetValueStringRef and not
             // through ObjectToSv as in the integer wrappers.
-            rs.Sv.SetValueStringRef(tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, in_Param2.ToArray()));
+            rs.Sv.SetValueStringRef(tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, in_Param2.ToArray()).ToString());
         }
     }
 
@@ -486,9 +486,8 @@ namespace Sputnik
 
         public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
         {
-            // This is the same argument flattening as in tcc_run_str. Only the declared return
-            // type of the import differs, and that decides how the marshaller reads the native
-            // return register.
+            // This is the same argument flattening as in tcc_run_str. Only the type in which
+            // main's int result reaches the script differs.
             List<System.String> in_Param2 = new List<System.String>();
             SV tmpParams2Param = Params[2].GetSv(paramStack).RealSv;
             AV tmpArrayParam2 = tmpParams2Param.GetArray();
@@ -509,7 +508,7 @@ namespace Sputnik
     public class DLLImport_tcc_run_8gpjakowik : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
-        public static extern float  tcc_run(System.IntPtr Param0, int Param1, string[] Param2);
+        public static extern int  tcc_run(System.IntPtr Param0, int Param1, string[] Param2);
 
         public override string Name
         {
@@ -522,7 +521,7 @@ namespace Sputnik
         public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
         {
             // This is the same argument flattening as the other array-taking tcc_run wrappers.
-            // Here the declared return type is float.
+            // Here main's int result is handed to the script as a float.
             List<System.String> in_Param2 = new List<System.String>();
             SV tmpParams2Param = Params[2].GetSv(paramStack).RealSv;
             AV tmpArrayParam2 = tmpParams2Param.GetArray();
@@ -532,7 +531,7 @@ namespace Sputnik
                     in_Param2.Add((System.String)each.Value.RealSv);
                 }
             {
-                object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, in_Param2.ToArray());
+                object __result = (float)tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, in_Param2.ToArray());
                 DotNet.ObjectToSv(rs.Sv, __result);
             }
         }
@@ -541,7 +540,7 @@ namespace Sputnik
     public class DLLImport_tcc_run_3mfgiijaf4 : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
-        public static extern double  tcc_run(System.IntPtr Param0, int Param1, string[] Param2);
+        public static extern int  tcc_run(System.IntPtr Param0, int Param1, string[] Param2);
 
         public override string Name
         {
@@ -554,7 +553,7 @@ namespace Sputnik
         public override void Call(ReturnStruct rs, List<Computable> Params, STACK paramStack, STACK mystack, IToken myToken)
         {
             // This is the same argument flattening as the other array-taking tcc_run wrappers.
-            // Here the declared return type is double.
+            // Here main's int result is handed to the script as a double.
             List<System.String> in_Param2 = new List<System.String>();
             SV tmpParams2Param = Params[2].GetSv(paramStack).RealSv;
             AV tmpArrayParam2 = tmpParams2Param.GetArray();
@@ -564,7 +563,7 @@ namespace Sputnik
                     in_Param2.Add((System.String)each.Value.RealSv);
                 }
             {
-                object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, in_Param2.ToArray());
+                object __result = (double)tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, in_Param2.ToArray());
                 DotNet.ObjectToSv(rs.Sv, __result);
             }
         }

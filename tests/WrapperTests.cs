@@ -136,7 +136,9 @@ namespace Sputnik.Tests
             Assert.Equal(265, Run("tcc_run_int", "int main(int argc, char **argv){ return argc * 100 + argv[1][0]; }", "argc", "argv"));
             Assert.Equal(7, Run("tcc_runv", "int main(int n, char **argv){ return n || argv[0] ? -1 : 7; }"));
             Assert.Equal(8, Run("tcc_run_test", "int main(int n, char **argv){ return argv[n] ? -1 : n * 4; }", "argc"));
-            Assert.Null(Run("tcc_run_str", "int main(){ return 0; }", "argc", "argv"));
+            Assert.Equal("3", Run("tcc_run_str", "int main(){ return 3; }", "argc", "argv"));
+            Assert.Equal(3f, Run("tcc_run_float", "int main(){ return 3; }", "argc", "argv"));
+            Assert.Equal(3.0, Run("tcc_run_double", "int main(){ return 3; }", "argc", "argv"));
             const string writer = "int main(int n, char **argv){ if (!argv[0]) return -1; argv[0][1] = 'X'; return n; }";
             Set("argc", 1);
             Set("buf", "abc");

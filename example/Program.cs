@@ -14,7 +14,7 @@ namespace Sputnik
         /// Every wrapper of the wrapper assembly by its Name. A second wrapper with the same Name
         /// throws here, since Name is the lookup key.
         /// </summary>
-        public static readonly Dictionary<string, SPKDLLImport> Wrappers = typeof(DLLImport_tcc_new_gn138a8bzk).Assembly.GetTypes()
+        public static readonly Dictionary<string, SPKDLLImport> Wrappers = typeof(DLLImport_tcc_new).Assembly.GetTypes()
             .Where(t => t.IsSubclassOf(typeof(SPKDLLImport)))
             .Select(t => (SPKDLLImport)Activator.CreateInstance(t))
             .ToDictionary(w => w.Name);

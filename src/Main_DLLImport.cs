@@ -4,7 +4,7 @@ using bsn.GoldParser.Parser;
 
 namespace Sputnik
 {	
-	public static class Main_DLLImport_cb60ncjo41di437y01o4bp4d1c55hd
+	public static class Main_DLLImport
 	{
 		/// <summary>
 		/// Main has an empty body. The wrappers are reached through their Name properties, not from
@@ -20,7 +20,7 @@ namespace Sputnik
     /// Each wrapper class pairs one native export with the name a script uses to call it. Name is
     /// the lookup key, so it must stay unique across all the wrappers.
     /// </summary>
-    public class DLLImport_tcc_new_gn138a8bzk : SPKDLLImport
+    public class DLLImport_tcc_new : SPKDLLImport
     {  
         /// <summary>
         /// Cdecl matches the C library's calling convention. A mismatch would corrupt the stack on
@@ -50,7 +50,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_delete_2r8ktc65y5 : SPKDLLImport
+    public class DLLImport_tcc_delete : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_delete")]
         public static extern void  tcc_delete(System.IntPtr Param0);
@@ -71,7 +71,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_set_lib_path_y45f65era7 : SPKDLLImport
+    public class DLLImport_tcc_set_lib_path : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_set_lib_path")]
         public static extern void  tcc_set_lib_path(System.IntPtr Param0, string Param1);
@@ -92,7 +92,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_set_options_wf4w36m5kx : SPKDLLImport
+    public class DLLImport_tcc_set_options : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_set_options")]
         public static extern int  tcc_set_options(System.IntPtr Param0, string Param1);
@@ -114,7 +114,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_add_include_path_8634kojm18 : SPKDLLImport
+    public class DLLImport_tcc_add_include_path : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_add_include_path")]
         public static extern int  tcc_add_include_path(System.IntPtr Param0, string Param1);
@@ -134,7 +134,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_add_sysinclude_path_679hijysyb : SPKDLLImport
+    public class DLLImport_tcc_add_sysinclude_path : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_add_sysinclude_path")]
         public static extern int  tcc_add_sysinclude_path(System.IntPtr Param0, string Param1);
@@ -154,7 +154,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_define_symbol_5vs692oo8s : SPKDLLImport
+    public class DLLImport_tcc_define_symbol : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_define_symbol")]
         public static extern void  tcc_define_symbol(System.IntPtr Param0, string Param1, string Param2);
@@ -175,7 +175,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_undefine_symbol_vp15kx1ygw : SPKDLLImport
+    public class DLLImport_tcc_undefine_symbol : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_undefine_symbol")]
         public static extern void  tcc_undefine_symbol(System.IntPtr Param0, string Param1);
@@ -194,7 +194,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_add_file_8f3sw1faw1 : SPKDLLImport
+    public class DLLImport_tcc_add_file : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_add_file")]
         public static extern int  tcc_add_file(System.IntPtr Param0, string Param1);
@@ -214,7 +214,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_compile_string_1481yto78z : SPKDLLImport
+    public class DLLImport_tcc_compile_string : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_compile_string")]
         public static extern int  tcc_compile_string(System.IntPtr Param0, string Param1);
@@ -234,7 +234,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_set_output_type_ieag204uv5 : SPKDLLImport
+    public class DLLImport_tcc_set_output_type : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_set_output_type")]
         public static extern int  tcc_set_output_type(System.IntPtr Param0, int Param1);
@@ -256,7 +256,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_add_library_path_8bm0gm3891 : SPKDLLImport
+    public class DLLImport_tcc_add_library_path : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_add_library_path")]
         public static extern int  tcc_add_library_path(System.IntPtr Param0, string Param1);
@@ -276,7 +276,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_add_library_914d33rnt3 : SPKDLLImport
+    public class DLLImport_tcc_add_library : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_add_library")]
         public static extern int  tcc_add_library(System.IntPtr Param0, string Param1);
@@ -296,7 +296,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_add_symbol_6h7ip4s20d : SPKDLLImport
+    public class DLLImport_tcc_add_symbol : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_add_symbol")]
         public static extern int  tcc_add_symbol(System.IntPtr Param0, string Param1, System.IntPtr Param2);
@@ -317,7 +317,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_output_file_x9smj5108c : SPKDLLImport
+    public class DLLImport_tcc_output_file : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_output_file")]
         public static extern int  tcc_output_file(System.IntPtr Param0, string Param1);
@@ -337,7 +337,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_run_l6td00ol57 : SPKDLLImport
+    public class DLLImport_tcc_run : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
         public static extern int  tcc_run(System.IntPtr Param0, int Param1, System.IntPtr[] Param2);
@@ -378,7 +378,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_run_5x84z0r3co : SPKDLLImport
+    public class DLLImport_tcc_runv : SPKDLLImport
     {  
         /// <summary>
         /// This import binds the same tcc_run export for scripts that pass only the state: main
@@ -404,7 +404,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_run_6bwtrto06v : SPKDLLImport
+    public class DLLImport_tcc_run_test : SPKDLLImport
     {  
         /// <summary>
         /// This is the tcc_run export again with two script arguments, exposed to scripts as
@@ -430,7 +430,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_run_ec8bd8s9j9 : SPKDLLImport
+    public class DLLImport_tcc_run_str : SPKDLLImport
     {  
         /// <summary>
         /// Several classes bind the tcc_run export with different managed signatures. Each has its
@@ -471,7 +471,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_run_jpsmtckjsr : SPKDLLImport
+    public class DLLImport_tcc_run_int : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
         public static extern int  tcc_run(System.IntPtr Param0, int Param1, string[] Param2);
@@ -505,7 +505,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_run_8gpjakowik : SPKDLLImport
+    public class DLLImport_tcc_run_float : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
         public static extern int  tcc_run(System.IntPtr Param0, int Param1, string[] Param2);
@@ -537,7 +537,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_run_3mfgiijaf4 : SPKDLLImport
+    public class DLLImport_tcc_run_double : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
         public static extern int  tcc_run(System.IntPtr Param0, int Param1, string[] Param2);
@@ -569,7 +569,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_get_symbol_ve5l7vbjxy : SPKDLLImport
+    public class DLLImport_tcc_get_symbol : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_get_symbol")]
         public static extern System.IntPtr  tcc_get_symbol(System.IntPtr Param0, string Param1);
@@ -590,7 +590,7 @@ namespace Sputnik
         }
     }
 
-    public class DLLImport_tcc_relocate_k83334qh28 : SPKDLLImport
+    public class DLLImport_tcc_relocate : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_relocate")]
         public static extern int  tcc_relocate(System.IntPtr Param0, int Param1);

@@ -53,7 +53,7 @@ namespace Sputnik
     public class DLLImport_tcc_delete : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_delete")]
-        public static extern void  tcc_delete(System.IntPtr Param0);
+        public static extern void  tcc_delete(System.IntPtr s);
 
         public override string Name
         {
@@ -74,7 +74,7 @@ namespace Sputnik
     public class DLLImport_tcc_set_lib_path : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_set_lib_path")]
-        public static extern void  tcc_set_lib_path(System.IntPtr Param0, string Param1);
+        public static extern void  tcc_set_lib_path(System.IntPtr s, string path);
 
         public override string Name
         {
@@ -95,7 +95,7 @@ namespace Sputnik
     public class DLLImport_tcc_set_options : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_set_options")]
-        public static extern int  tcc_set_options(System.IntPtr Param0, string Param1);
+        public static extern int  tcc_set_options(System.IntPtr s, string str);
 
         public override string Name
         {
@@ -117,7 +117,7 @@ namespace Sputnik
     public class DLLImport_tcc_add_include_path : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_add_include_path")]
-        public static extern int  tcc_add_include_path(System.IntPtr Param0, string Param1);
+        public static extern int  tcc_add_include_path(System.IntPtr s, string pathname);
 
         public override string Name
         {
@@ -137,7 +137,7 @@ namespace Sputnik
     public class DLLImport_tcc_add_sysinclude_path : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_add_sysinclude_path")]
-        public static extern int  tcc_add_sysinclude_path(System.IntPtr Param0, string Param1);
+        public static extern int  tcc_add_sysinclude_path(System.IntPtr s, string pathname);
 
         public override string Name
         {
@@ -157,7 +157,7 @@ namespace Sputnik
     public class DLLImport_tcc_define_symbol : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_define_symbol")]
-        public static extern void  tcc_define_symbol(System.IntPtr Param0, string Param1, string Param2);
+        public static extern void  tcc_define_symbol(System.IntPtr s, string sym, string value);
 
         public override string Name
         {
@@ -178,7 +178,7 @@ namespace Sputnik
     public class DLLImport_tcc_undefine_symbol : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_undefine_symbol")]
-        public static extern void  tcc_undefine_symbol(System.IntPtr Param0, string Param1);
+        public static extern void  tcc_undefine_symbol(System.IntPtr s, string sym);
 
         public override string Name
         {
@@ -197,7 +197,7 @@ namespace Sputnik
     public class DLLImport_tcc_add_file : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_add_file")]
-        public static extern int  tcc_add_file(System.IntPtr Param0, string Param1);
+        public static extern int  tcc_add_file(System.IntPtr s, string filename);
 
         public override string Name
         {
@@ -217,7 +217,7 @@ namespace Sputnik
     public class DLLImport_tcc_compile_string : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_compile_string")]
-        public static extern int  tcc_compile_string(System.IntPtr Param0, string Param1);
+        public static extern int  tcc_compile_string(System.IntPtr s, string buf);
 
         public override string Name
         {
@@ -237,7 +237,7 @@ namespace Sputnik
     public class DLLImport_tcc_set_output_type : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_set_output_type")]
-        public static extern int  tcc_set_output_type(System.IntPtr Param0, int Param1);
+        public static extern int  tcc_set_output_type(System.IntPtr s, int output_type);
 
         public override string Name
         {
@@ -259,7 +259,7 @@ namespace Sputnik
     public class DLLImport_tcc_add_library_path : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_add_library_path")]
-        public static extern int  tcc_add_library_path(System.IntPtr Param0, string Param1);
+        public static extern int  tcc_add_library_path(System.IntPtr s, string pathname);
 
         public override string Name
         {
@@ -279,7 +279,7 @@ namespace Sputnik
     public class DLLImport_tcc_add_library : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_add_library")]
-        public static extern int  tcc_add_library(System.IntPtr Param0, string Param1);
+        public static extern int  tcc_add_library(System.IntPtr s, string libraryname);
 
         public override string Name
         {
@@ -299,7 +299,7 @@ namespace Sputnik
     public class DLLImport_tcc_add_symbol : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_add_symbol")]
-        public static extern int  tcc_add_symbol(System.IntPtr Param0, string Param1, System.IntPtr Param2);
+        public static extern int  tcc_add_symbol(System.IntPtr s, string name, System.IntPtr val);
 
         public override string Name
         {
@@ -320,7 +320,7 @@ namespace Sputnik
     public class DLLImport_tcc_output_file : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_output_file")]
-        public static extern int  tcc_output_file(System.IntPtr Param0, string Param1);
+        public static extern int  tcc_output_file(System.IntPtr s, string filename);
 
         public override string Name
         {
@@ -340,7 +340,7 @@ namespace Sputnik
     public class DLLImport_tcc_run : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
-        public static extern int  tcc_run(System.IntPtr Param0, int Param1, System.IntPtr[] Param2);
+        public static extern int  tcc_run(System.IntPtr s, int argc, System.IntPtr[] argv);
 
         public override string Name
         {
@@ -387,7 +387,7 @@ namespace Sputnik
         /// count.
         /// </summary>
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
-        public static extern int  tcc_run(System.IntPtr Param0, int Param1, System.IntPtr[] Param2);
+        public static extern int  tcc_run(System.IntPtr s, int argc, System.IntPtr[] argv);
 
         public override string Name
         {
@@ -412,7 +412,7 @@ namespace Sputnik
         /// ending one.
         /// </summary>
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
-        public static extern int  tcc_run(System.IntPtr Param0, int Param1, System.IntPtr[] Param2);
+        public static extern int  tcc_run(System.IntPtr s, int argc, System.IntPtr[] argv);
 
         public override string Name
         {
@@ -437,7 +437,7 @@ namespace Sputnik
         /// own Name, and scripts reach each one only through that name.
         /// </summary>
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
-        public static extern int  tcc_run(System.IntPtr Param0, int Param1, string[] Param2);
+        public static extern int  tcc_run(System.IntPtr s, int argc, string[] argv);
 
         public override string Name
         {
@@ -474,7 +474,7 @@ namespace Sputnik
     public class DLLImport_tcc_run_int : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
-        public static extern int  tcc_run(System.IntPtr Param0, int Param1, string[] Param2);
+        public static extern int  tcc_run(System.IntPtr s, int argc, string[] argv);
 
         public override string Name
         {
@@ -508,7 +508,7 @@ namespace Sputnik
     public class DLLImport_tcc_run_float : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
-        public static extern int  tcc_run(System.IntPtr Param0, int Param1, string[] Param2);
+        public static extern int  tcc_run(System.IntPtr s, int argc, string[] argv);
 
         public override string Name
         {
@@ -540,7 +540,7 @@ namespace Sputnik
     public class DLLImport_tcc_run_double : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_run")]
-        public static extern int  tcc_run(System.IntPtr Param0, int Param1, string[] Param2);
+        public static extern int  tcc_run(System.IntPtr s, int argc, string[] argv);
 
         public override string Name
         {
@@ -572,7 +572,7 @@ namespace Sputnik
     public class DLLImport_tcc_get_symbol : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_get_symbol")]
-        public static extern System.IntPtr  tcc_get_symbol(System.IntPtr Param0, string Param1);
+        public static extern System.IntPtr  tcc_get_symbol(System.IntPtr s, string name);
 
         public override string Name
         {
@@ -593,7 +593,7 @@ namespace Sputnik
     public class DLLImport_tcc_relocate : SPKDLLImport
     {  
         [DllImport("libtcc.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Ansi, EntryPoint = "tcc_relocate")]
-        public static extern int  tcc_relocate(System.IntPtr Param0, int Param1);
+        public static extern int  tcc_relocate(System.IntPtr s, int ptr);
 
         public override string Name
         {

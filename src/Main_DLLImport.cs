@@ -356,24 +356,24 @@ namespace Sputnik
             // a string, so the native side receives a writable buffer whose contents can be read
             // back afterwards. main gets it as argv[0] of a pointer table that a null pointer
             // ends. A null script value gives IntPtr.Zero here.
-            System.IntPtr tmpParam2 = Marshal.StringToHGlobalAnsi((string)Params[2].GetSv(paramStack).RealSv);
+            System.IntPtr buffer = Marshal.StringToHGlobalAnsi((string)Params[2].GetSv(paramStack).RealSv);
             try
             {
                 // The native return value is boxed and handed to the interpreter before the buffer is
                 // read back, so rs holds the call's result and the third argument holds the buffer's
                 // final text.
-                object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, new System.IntPtr[] { tmpParam2, System.IntPtr.Zero });
+                object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, new System.IntPtr[] { buffer, System.IntPtr.Zero });
                 DotNet.ObjectToSv(rs.Sv, __result);
                 // The buffer is read back into the caller's script variable before it is freed. Moving
                 // this below FreeHGlobal would read released memory. A zero pointer reads back as
                 // null.
-                Params[2].GetSv(paramStack).RealSv.SetValueString(Marshal.PtrToStringAnsi(tmpParam2));
+                Params[2].GetSv(paramStack).RealSv.SetValueString(Marshal.PtrToStringAnsi(buffer));
             }
             finally
             {
                 // The allocation is owned by this call alone. Nothing keeps the pointer, so it is
                 // released as soon as the result and the read-back are done, or a cast has thrown.
-                Marshal.FreeHGlobal(tmpParam2);
+                Marshal.FreeHGlobal(buffer);
             }
         }
     }
@@ -452,22 +452,22 @@ namespace Sputnik
             // The script array is flattened into a managed string[] because the marshaller only
             // converts a real array into the native char* table. With CharSet.Ansi each element is
             // sent as an ANSI copy.
-            List<System.String> in_Param2 = new List<System.String>();
+            List<System.String> argv = new List<System.String>();
             SV tmpParams2Param = Params[2].GetSv(paramStack).RealSv;
-            AV tmpArrayParam2 = tmpParams2Param.GetArray();
+            AV array = tmpParams2Param.GetArray();
             // A script value that is not an array leaves the list empty. The native call then gets
-            // a zero-length array, not a null pointer, while Param1 is still passed through
+            // a zero-length array, not a null pointer, while argc is still passed through
             // unchanged.
-            if (tmpArrayParam2 != null)
-                foreach (var each in tmpArrayParam2.GetHash())
+            if (array != null)
+                foreach (var each in array.GetHash())
                 {
                     // Each element's script value is cast to string one by one. An element that
                     // cannot be cast stops the call before anything native runs.
-                    in_Param2.Add((System.String)each.Value.RealSv);
+                    argv.Add((System.String)each.Value.RealSv);
                 }
             // main's int result is stored as its text through SetValueStringRef and not
             // through ObjectToSv as in the integer wrappers.
-            rs.Sv.SetValueStringRef(tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, in_Param2.ToArray()).ToString());
+            rs.Sv.SetValueStringRef(tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, argv.ToArray()).ToString());
         }
     }
 
@@ -488,18 +488,18 @@ namespace Sputnik
         {
             // This is the same argument flattening as in tcc_run_str. Only the type in which
             // main's int result reaches the script differs.
-            List<System.String> in_Param2 = new List<System.String>();
+            List<System.String> argv = new List<System.String>();
             SV tmpParams2Param = Params[2].GetSv(paramStack).RealSv;
-            AV tmpArrayParam2 = tmpParams2Param.GetArray();
-            if (tmpArrayParam2 != null)
-                foreach (var each in tmpArrayParam2.GetHash())
+            AV array = tmpParams2Param.GetArray();
+            if (array != null)
+                foreach (var each in array.GetHash())
                 {
-                    in_Param2.Add((System.String)each.Value.RealSv);
+                    argv.Add((System.String)each.Value.RealSv);
                 }
             {
                 // The braces only scope __result. The call runs after the argument list is
                 // complete.
-                object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, in_Param2.ToArray());
+                object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, argv.ToArray());
                 DotNet.ObjectToSv(rs.Sv, __result);
             }
         }
@@ -522,16 +522,16 @@ namespace Sputnik
         {
             // This is the same argument flattening as the other array-taking tcc_run wrappers.
             // Here main's int result is handed to the script as a float.
-            List<System.String> in_Param2 = new List<System.String>();
+            List<System.String> argv = new List<System.String>();
             SV tmpParams2Param = Params[2].GetSv(paramStack).RealSv;
-            AV tmpArrayParam2 = tmpParams2Param.GetArray();
-            if (tmpArrayParam2 != null)
-                foreach (var each in tmpArrayParam2.GetHash())
+            AV array = tmpParams2Param.GetArray();
+            if (array != null)
+                foreach (var each in array.GetHash())
                 {
-                    in_Param2.Add((System.String)each.Value.RealSv);
+                    argv.Add((System.String)each.Value.RealSv);
                 }
             {
-                object __result = (float)tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, in_Param2.ToArray());
+                object __result = (float)tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, argv.ToArray());
                 DotNet.ObjectToSv(rs.Sv, __result);
             }
         }
@@ -554,16 +554,16 @@ namespace Sputnik
         {
             // This is the same argument flattening as the other array-taking tcc_run wrappers.
             // Here main's int result is handed to the script as a double.
-            List<System.String> in_Param2 = new List<System.String>();
+            List<System.String> argv = new List<System.String>();
             SV tmpParams2Param = Params[2].GetSv(paramStack).RealSv;
-            AV tmpArrayParam2 = tmpParams2Param.GetArray();
-            if (tmpArrayParam2 != null)
-                foreach (var each in tmpArrayParam2.GetHash())
+            AV array = tmpParams2Param.GetArray();
+            if (array != null)
+                foreach (var each in array.GetHash())
                 {
-                    in_Param2.Add((System.String)each.Value.RealSv);
+                    argv.Add((System.String)each.Value.RealSv);
                 }
             {
-                object __result = (double)tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, in_Param2.ToArray());
+                object __result = (double)tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, argv.ToArray());
                 DotNet.ObjectToSv(rs.Sv, __result);
             }
         }

@@ -453,8 +453,7 @@ namespace Sputnik
             // converts a real array into the native char* table. With CharSet.Ansi each element is
             // sent as an ANSI copy.
             List<System.String> argv = new List<System.String>();
-            SV tmpParams2Param = Params[2].GetSv(paramStack).RealSv;
-            AV array = tmpParams2Param.GetArray();
+            AV array = Params[2].GetSv(paramStack).RealSv.GetArray();
             // A script value that is not an array leaves the list empty. The native call then gets
             // a zero-length array, not a null pointer, while argc is still passed through
             // unchanged.
@@ -489,19 +488,14 @@ namespace Sputnik
             // This is the same argument flattening as in tcc_run_str. Only the type in which
             // main's int result reaches the script differs.
             List<System.String> argv = new List<System.String>();
-            SV tmpParams2Param = Params[2].GetSv(paramStack).RealSv;
-            AV array = tmpParams2Param.GetArray();
+            AV array = Params[2].GetSv(paramStack).RealSv.GetArray();
             if (array != null)
                 foreach (var each in array.GetHash())
                 {
                     argv.Add((System.String)each.Value.RealSv);
                 }
-            {
-                // The braces only scope __result. The call runs after the argument list is
-                // complete.
-                object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, argv.ToArray());
-                DotNet.ObjectToSv(rs.Sv, __result);
-            }
+            object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, argv.ToArray());
+            DotNet.ObjectToSv(rs.Sv, __result);
         }
     }
 
@@ -523,17 +517,14 @@ namespace Sputnik
             // This is the same argument flattening as the other array-taking tcc_run wrappers.
             // Here main's int result is handed to the script as a float.
             List<System.String> argv = new List<System.String>();
-            SV tmpParams2Param = Params[2].GetSv(paramStack).RealSv;
-            AV array = tmpParams2Param.GetArray();
+            AV array = Params[2].GetSv(paramStack).RealSv.GetArray();
             if (array != null)
                 foreach (var each in array.GetHash())
                 {
                     argv.Add((System.String)each.Value.RealSv);
                 }
-            {
-                object __result = (float)tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, argv.ToArray());
-                DotNet.ObjectToSv(rs.Sv, __result);
-            }
+            object __result = (float)tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, argv.ToArray());
+            DotNet.ObjectToSv(rs.Sv, __result);
         }
     }
 
@@ -555,17 +546,14 @@ namespace Sputnik
             // This is the same argument flattening as the other array-taking tcc_run wrappers.
             // Here main's int result is handed to the script as a double.
             List<System.String> argv = new List<System.String>();
-            SV tmpParams2Param = Params[2].GetSv(paramStack).RealSv;
-            AV array = tmpParams2Param.GetArray();
+            AV array = Params[2].GetSv(paramStack).RealSv.GetArray();
             if (array != null)
                 foreach (var each in array.GetHash())
                 {
                     argv.Add((System.String)each.Value.RealSv);
                 }
-            {
-                object __result = (double)tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, argv.ToArray());
-                DotNet.ObjectToSv(rs.Sv, __result);
-            }
+            object __result = (double)tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, argv.ToArray());
+            DotNet.ObjectToSv(rs.Sv, __result);
         }
     }
 

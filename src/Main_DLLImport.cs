@@ -452,7 +452,7 @@ namespace Sputnik
             // The script array is flattened into a managed string[] because the marshaller only
             // converts a real array into the native char* table. With CharSet.Ansi each element is
             // sent as an ANSI copy.
-            List<System.String> argv = new List<System.String>();
+            List<string> argv = new List<string>();
             AV array = Params[2].GetSv(paramStack).RealSv.GetArray();
             // A script value that is not an array leaves the list empty. The native call then gets
             // a zero-length array, not a null pointer, while argc is still passed through
@@ -462,7 +462,7 @@ namespace Sputnik
                 {
                     // Each element's script value is cast to string one by one. An element that
                     // cannot be cast stops the call before anything native runs.
-                    argv.Add((System.String)each.Value.RealSv);
+                    argv.Add((string)each.Value.RealSv);
                 }
             // main's int result is stored as its text through SetValueStringRef and not
             // through ObjectToSv as in the integer wrappers.
@@ -487,12 +487,12 @@ namespace Sputnik
         {
             // This is the same argument flattening as in tcc_run_str. Only the type in which
             // main's int result reaches the script differs.
-            List<System.String> argv = new List<System.String>();
+            List<string> argv = new List<string>();
             AV array = Params[2].GetSv(paramStack).RealSv.GetArray();
             if (array != null)
                 foreach (var each in array.GetHash())
                 {
-                    argv.Add((System.String)each.Value.RealSv);
+                    argv.Add((string)each.Value.RealSv);
                 }
             object __result = tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, argv.ToArray());
             DotNet.ObjectToSv(rs.Sv, __result);
@@ -516,12 +516,12 @@ namespace Sputnik
         {
             // This is the same argument flattening as the other array-taking tcc_run wrappers.
             // Here main's int result is handed to the script as a float.
-            List<System.String> argv = new List<System.String>();
+            List<string> argv = new List<string>();
             AV array = Params[2].GetSv(paramStack).RealSv.GetArray();
             if (array != null)
                 foreach (var each in array.GetHash())
                 {
-                    argv.Add((System.String)each.Value.RealSv);
+                    argv.Add((string)each.Value.RealSv);
                 }
             object __result = (float)tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, argv.ToArray());
             DotNet.ObjectToSv(rs.Sv, __result);
@@ -545,12 +545,12 @@ namespace Sputnik
         {
             // This is the same argument flattening as the other array-taking tcc_run wrappers.
             // Here main's int result is handed to the script as a double.
-            List<System.String> argv = new List<System.String>();
+            List<string> argv = new List<string>();
             AV array = Params[2].GetSv(paramStack).RealSv.GetArray();
             if (array != null)
                 foreach (var each in array.GetHash())
                 {
-                    argv.Add((System.String)each.Value.RealSv);
+                    argv.Add((string)each.Value.RealSv);
                 }
             object __result = (double)tcc_run((System.IntPtr)Params[0].GetSv(paramStack).RealSv, (int)Params[1].GetSv(paramStack).RealSv, argv.ToArray());
             DotNet.ObjectToSv(rs.Sv, __result);
